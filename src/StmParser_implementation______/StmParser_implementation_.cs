@@ -143,8 +143,8 @@ namespace StmParser_implementation______
 							usage.ReplaceVar(vname, var_replacements[vname]);
 						
 						// Once the statement overwrites the variable, the pending replacement is
-						// dropped; otherwise the assignment is re-emitted when the statement
-						// touches one of its inputs.
+						// dropped; when the statement touches one of its inputs, the assignment is
+						// emitted before it and the replacement is dropped too.
 						if (cand.opt_stm.DoesRewriteVar(vname))
 							var_replacements.Remove(vname);
 						else
@@ -152,7 +152,10 @@ namespace StmParser_implementation______
 							var repl = var_replacements[vname];
 							string[] used_vars = repl.n_vars_names.Concat(repl.s_vars_names).Concat(repl.s_vars_names).ToArray();
 							if (used_vars.Any(cand.IsRelevantVar))
+							{
 								res_stms.Add(new ExprStm(vname, repl, org_bl, org_bl.scr));
+								var_replacements.Remove(vname);
+							}
 						}
 					}
 					
