@@ -55,6 +55,7 @@ namespace ScriptParser.Tests
 			finally
 			{
 				FileNames.FileNames.LangDir = old;
+				Directory.Delete(dir, true);
 			}
 			Assert.Equal("Error", LocaleData.LocaleData.Locale[("EN", "err")]);
 			Assert.Equal("Ошибка", LocaleData.LocaleData.Locale[("RU", "err")]);
