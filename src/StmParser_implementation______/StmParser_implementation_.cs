@@ -96,7 +96,7 @@ namespace StmParser_implementation______
 					// A loop back to a block after statements were emitted keeps the prefix and
 					// rewinds state to that block's backup; with an empty prefix the whole chain
 					// loops on itself.
-					if (stm_lst.Take(ind).Sum(new Func<List<StmBase>, int>(CountBlockStatements)) != 0)
+					if (stm_lst.Take(ind).Sum(CountBlockStatements) != 0)
 					{
 						org_bl.next = curr;
 						stm_lst.RemoveRange(ind, stm_lst.Count - ind);
@@ -261,7 +261,7 @@ namespace StmParser_implementation______
 			var chain_res = GetBlockChain(ctx.Source.curr, ctx.Source.curr, ctx.prev_bls, stm_lst, ref var_lst, ref var_once_used, ref var_replacements, ctx.opt_proc, mini_opt_proc);
 			
 			// Presizes the result to the total statement count of all block lists.
-			var res = new List<StmBase>(stm_lst.Sum(new Func<List<StmBase>, int>(CountChainStatements)));
+			var res = new List<StmBase>(stm_lst.Sum(CountChainStatements));
 			foreach (var lst in stm_lst)
 				res.AddRange(lst);
 			
@@ -285,8 +285,8 @@ namespace StmParser_implementation______
 					// dynamic jump so they still run before it.
 					res.InsertRange(
 						chain_res != GBCResT.GBCR_nonconst_context_jump ? res.Count : res.Count - 1,
-						var_lst.Select(new Func<ExprStmOptContainer, StmBase>(ctx.ContainerToStm))
-							.Concat(var_replacements.Select(new Func<KeyValuePair<string, OptExprWrapper>, StmBase>(ctx.ReplacementToStm)))
+						var_lst.Select(ctx.ContainerToStm)
+							.Concat(var_replacements.Select(ctx.ReplacementToStm))
 					);
 					break;
 			}
